@@ -10,7 +10,6 @@ using UnityEngine.UI;
 public static class Arena
 {
     const float sessionLength = 8;
-    static int frames;
 
     /// <summary>
     /// The joystick names are the arguments; each line of standard input is a frame. After the input,
@@ -20,8 +19,9 @@ public static class Arena
     {
         Build(args);
         string line;
-        while (Engine.loadedScene == null && (line = Console.ReadLine()) != null) Step(line);
-        while (Engine.loadedScene == null && frames * Time.deltaTime < sessionLength + 5) Step("");
+        int frames = 0;
+        for (; Engine.loadedScene == null && (line = Console.ReadLine()) != null; frames++) Step(line);
+        for (; Engine.loadedScene == null && frames * Time.deltaTime < sessionLength + 5; frames++) Step("");
         if (Engine.loadedScene != null) Console.WriteLine("scene " + Engine.loadedScene + " loaded: the run ends");
     }
 
@@ -29,7 +29,6 @@ public static class Arena
     public static void Build(params string[] joysticks)
     {
         Engine.Clear();
-        frames = 0;
         Time.deltaTime = 0.1f;
         Input.joystickNames = joysticks;
         for (int i = 0; i < 4; i++) new GameObject("Line " + i).AddComponent<Text>();
@@ -96,7 +95,6 @@ public static class Arena
             if (parts.Contains("a")) player.buttonsDown.Add("Attack");
             if (parts.Contains("w")) player.buttonsDown.Add("Wave");
         }
-        frames++;
         Engine.Frame();
     }
 

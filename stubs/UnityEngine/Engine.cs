@@ -50,8 +50,8 @@ namespace UnityEngine
             foreach (var script in Scripts().Where(s => s.started)) Call(script, "Update");
             foreach (var script in Scripts())
                 foreach (var routine in script.routines.ToList())
-                    if (script.gameObject.activeInHierarchy && script.routines.Contains(routine)
-                        && routine.frame != frameCount && time >= routine.resumeAt - 1e-4)
+                    // A routine stopped, or its object deactivated, earlier in this loop is no longer listed.
+                    if (script.routines.Contains(routine) && routine.frame != frameCount && time >= routine.resumeAt - 1e-4)
                         script.Resume(routine);
             foreach (var animator in Components<Animator>()) animator.Enter();
             foreach (var o in Active().Where(o => !o.visible))

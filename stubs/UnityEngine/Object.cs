@@ -66,7 +66,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        public string tag = "Untagged";
+        public string tag;
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
         internal readonly List<Component> components = new List<Component>();

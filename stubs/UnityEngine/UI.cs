@@ -21,15 +21,13 @@ namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
-        string value;
-
         /// <summary>Setting it prints the object's name and the text.</summary>
         public string text
         {
-            get => value;
+            get;
             set
             {
-                this.value = value;
+                field = value;
                 Console.WriteLine(gameObject.name + ": " + value);
             }
         }
