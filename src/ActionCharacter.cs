@@ -97,6 +97,7 @@ public class ActionCharacter : MonoBehaviour {
             // reductions.
             StopCoroutine(coroutine);
             animator.SetBool("Shoot", true);
+            StopCoroutine("Step");
             endStep = false;
             attack.Play();
             GetComponentInChildren<Shoot>().shoot();
@@ -130,6 +131,7 @@ public class ActionCharacter : MonoBehaviour {
     IEnumerator Step()
     {
         endStep = true;
+        audioStep = step.transform.GetChild(0).GetComponent<AudioSource>();
         audioStep.Play();
         yield return new WaitForSeconds(audioStep.clip.length);
         audioStep.Stop();

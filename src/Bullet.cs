@@ -35,8 +35,8 @@ public class bullet : MonoBehaviour {
     {
         Debug.Log(other.gameObject.tag);
         // The shooter gets the point and the victim respawns. Hitting any "Player", including the
-        // shooter, counts.
-        if (other.gameObject.tag == "Player")
+        // shooter, counts, unless it is already dying.
+        if (other.gameObject.tag == "Player" && !other.gameObject.GetComponent<Animator>().GetBool("isDead"))
         {
             player.GetComponent<ActionCharacter>().SetPoint();
             other.gameObject.GetComponent<ActionCharacter>().respawn();

@@ -41,7 +41,8 @@ public class EndSession : MonoBehaviour {
         }
         Text gameManagerText = GameObject.Find("ScoreText").GetComponent<Text>();
         Debug.Log(playerMax);
-        gameManagerText.text = "The winner is player" + characters[playerMax].GetComponent<ActionCharacterUserControl>().team;
+        if (characters.Length > 0)
+            gameManagerText.text = "The winner is player" + characters[playerMax].GetComponent<ActionCharacterUserControl>().team;
         gameManagerText.enabled = true;
         yield return new WaitForSeconds(2f);
         SceneManager.LoadScene(0);

@@ -20,6 +20,8 @@ public class JobTests
     }
 
     static string[] Frames(string line, int count) => Enumerable.Repeat(line, count).ToArray();
+    /// <summary>The numbers of the footstep sounds played, in order.</summary>
+    static string Steps(string output) => string.Concat(output.Split("sound step").Skip(1).Select(s => s[0]));
 
     /// <summary>Builds the arena and plays its first frame, which brings the players.</summary>
     static string Begin(params string[] joysticks)
@@ -67,14 +69,17 @@ public class JobTests
         var animator = player.GetComponent<Animator>();
         Play(Frames("1,0", 5));
         Assert.DoesNotContain("sound step", Play(Frames("0,0", 10)));
-        var output = Play(Frames("1,0", 13));
+        var output = Play(Frames("1,0", 16));
         Assert.True(Near(new Vector3(1, 0, 0), player.transform.rotation * Vector3.forward));
         Assert.True(animator.GetBool("Run"));
-        var steps = Enumerable.Range(1, 4).Select(i => output.IndexOf("sound step" + i)).ToArray();
-        Assert.True(steps[0] >= 0 && steps.SequenceEqual(steps.OrderBy(i => i)), output);
+        Assert.Equal("12341", Steps(output));
         Assert.Equal(0.3f, Moved(player.gameObject, "1,1"), 3);
         Play("0,0");
         Assert.False(animator.GetBool("Run"));
+        // A shot ends the sequence; the next starts from the first step.
+        Play(Frames("1,0", 5));
+        Play("1,0,a");
+        Assert.Equal("1234", Steps(Play(Frames("1,0", 13))));
     }
 
     [Fact]
@@ -98,16 +103,17 @@ public class JobTests
     [Fact]
     public void BulletScoresOnHitAndDiesPastRange()
     {
-        Begin("Controller", "Controller");
+        Begin("Controller", "Controller", "Controller");
         Play(Frames("0,0", 10));
         Play("0,0 0,1,a");
         Assert.NotNull(GameObject.Find("Bullet 1(Clone)"));
         Play(Frames("0,0", 12));
         Assert.Null(GameObject.Find("Bullet 1(Clone)"));
-        Play("1,0,a");
-        Assert.Contains("Line 0: Bat: 1", Play(Frames("0,0", 8)));
-        Assert.Null(GameObject.Find("Bullet 0(Clone)"));
-        Assert.Equal(new[] { 1, 0 }, Players().Select(p => p.GetComponent<ActionCharacter>().GetPoint()));
+        // Snake hits Whale first; Bat's bullet comes while Whale is dying and scores nothing.
+        Play("1,0,a 0,0 1,-1,a");
+        Assert.Contains("Line 2: Snake: 1", Play(Frames("0,0", 8)));
+        Assert.Null(GameObject.Find("Bullet 2(Clone)"));
+        Assert.Equal(new[] { 0, 0, 1 }, Players().Select(p => p.GetComponent<ActionCharacter>().GetPoint()));
     }
 
     [Fact]
@@ -160,6 +166,9 @@ public class JobTests
         Assert.Contains("sound end", output);
         Assert.Contains("ScoreText: The winner is playerWhale", output);
         Assert.True(score.enabled);
+        Begin("Keyboard");
+        for (int i = 0; i < 150 && Engine.loadedScene == null; i++) Play("");
+        Assert.Equal(0, Engine.loadedScene);
     }
 
     [Fact]

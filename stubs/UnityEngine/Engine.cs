@@ -101,7 +101,6 @@ namespace UnityEngine
         internal static void Report(MonoBehaviour script, Exception e) =>
             Console.WriteLine($"{e.GetType().Name} in {script.GetType().Name}: {e.Message}");
 
-        /// <summary>Sounds and animations show on the console with where they happen.</summary>
         internal static void Show(Component component, string what) =>
             Console.WriteLine($"{what} at {component.transform.position}");
     }
@@ -129,7 +128,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute
     {
         public RangeAttribute(float min, float max) { }
