@@ -48,7 +48,7 @@ public static class Arena
         Sound(player, "attack", 0.3f);
         var animator = player.AddComponent<Animator>();
         animator.states["Shoot"] = new ShootAnimation();
-        animator.states["Radar"] = new RadatAanim();
+        animator.states["Radar"] = new RadarAnimation();
         // Before ActionCharacter, so that the team colour is set when ActionCharacter starts.
         var control = player.AddComponent<ActionCharacterUserControl>();
         control.colorTeam = new[] { new Color(0.5f, 0, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 0.5f, 0) };
