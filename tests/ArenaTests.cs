@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Each job through the example's arena and input step; one class, as the engine's state is shared.</summary>
-public class JobTests
+/// <summary>Each feature through the example's arena and input step; one class, as the engine's state is shared.</summary>
+public class ArenaTests
 {
     /// <summary>Runs a frame a line and returns what was printed.</summary>
     static string Play(params string[] lines)
